@@ -13,12 +13,15 @@ public class GameTests
 {
 	Host host;
 
-	// A new scene with its own PlayerPrefs file, then the menu button and the intro.
-	void Start(string button = "QuickGame", bool tutorialDone = true)
+	// A new scene, as after a restart of the app, then the menu button and the intro. The
+	// PlayerPrefs file starts empty unless the app restarts with the prefs it had.
+	void Start(string button = "QuickGame", bool tutorialDone = true, bool keepPrefs = false)
 	{
 		foreach (FieldInfo f in typeof(GameEvents).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
 			f.SetValue(null, null);
-		PlayerPrefs.file = Path.GetTempFileName();
+		PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "bowling-tests-prefs.txt");
+		if (!keepPrefs)
+			File.Delete(PlayerPrefs.file);
 		if (tutorialDone)
 			PlayerPrefs.SetInt("tutorial", 3);
 		host = new Host();
@@ -177,9 +180,7 @@ public class GameTests
 		Do("key Escape", "click Quit");
 		for (int i = 1; i <= 10; i++)
 			HighScores.Set("P" + i, i * 3);
-		string prefs = PlayerPrefs.file;
-		PlayerPrefs.file = prefs;
-		HighScores.Get();
+		Start(null, true, true);
 		Assert.Equal(new[] { 30, 27, 24, 21, 18, 15, 12, 10, 9, 6 }, HighScores.Scores);
 		Assert.Equal("Player", HighScores.Names[7]);
 	}
@@ -192,10 +193,7 @@ public class GameTests
 		Until(() => Stats.currPlayer == 1 && Stats.round == 2 && Shown("BallControls"));
 		Assert.Equal(1, PlayerPrefs.GetInt("savedTournament"));
 		Assert.Equal(10, PlayerPrefs.GetInt("savedScore0"));
-		string prefs = PlayerPrefs.file;
-		Start(null);
-		PlayerPrefs.file = prefs;
-		Do("click Career", "wait 3.2");
+		Start("Career", true, true);
 		Assert.Equal(new[] { 10, 2 }, new[] { Stats.score[0], Stats.round });
 
 		CareerNGUI.level = 1;
