@@ -38,10 +38,10 @@ public class BallSpin : MonoBehaviour {
 			if (Stats.gameMode != 2 || Stats.currPlayer <= 1) {
 				// Spin only grows away from zero and never changes sign within a throw. Past the
 				// 0.15 dead zone it follows tilt: a tilt of 0.4 gives spin 0.25.
-				if (Input.acceleration.x - zero > 0.15f && Input.acceleration.x - zero > spin && spin >= 0.0f) {
+				if (Input.acceleration.x - zero > 0.15f && Input.acceleration.x - zero - 0.15f > spin && spin >= 0.0f) {
 					spin = Input.acceleration.x - zero - 0.15f;
 				}
-				else if (Input.acceleration.x - zero < -0.15f && Input.acceleration.x - zero < spin && spin <= 0.0f) {
+				else if (Input.acceleration.x - zero < -0.15f && Input.acceleration.x - zero + 0.15f < spin && spin <= 0.0f) {
 					spin = Input.acceleration.x - zero + 0.15f;
 				}
 	

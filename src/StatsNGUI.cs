@@ -89,8 +89,9 @@ public class StatsNGUI : MonoBehaviour
 		ResultLabel.text=ScoreCounter.result;
 		ResultLabel.effectColor=Color.green;
 		NGUITools.SetActive(ResultLabel.gameObject, true);
-		// Hides the label after one second; HideResult cancels any pending hide first so an older
+		// Hides the label after one second; any pending hide is cancelled first so an older
 		// timer cannot cut off a newer message.
+		CancelInvoke ("HideResult");
 		Invoke("HideResult", 1);
 	}
 	void HideResult()
@@ -105,6 +106,7 @@ public class StatsNGUI : MonoBehaviour
 		if (Stats.gameMode != 1) {
 			ResultLabel.text = Stats.names [Stats.currPlayer - 1];
 			NGUITools.SetActive (ResultLabel.gameObject, true);
+			CancelInvoke ("HideResult");
 			Invoke ("HideResult", 1);
 		}
 	}

@@ -34,6 +34,12 @@ public class Tutorial : MonoBehaviour {
 		}
 	}
 
+	void OnDisable(){
+		GameEvents.GameStart -= Step1;
+		GameEvents.NextThrow -= Step1;
+		GameEvents.NextRound -= Step1;
+	}
+
 	public void Reset(){
 		tutorial = 0;
 		PlayerPrefs.SetInt("tutorial", 0);

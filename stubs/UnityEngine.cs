@@ -48,7 +48,8 @@ namespace UnityEngine
 		}
 		internal List<MonoBehaviour> behaviours { get { return components.OfType<MonoBehaviour>().ToList(); } }
 
-		// Awake (once) and OnEnable reach every object that this call makes active in the hierarchy.
+		// Awake (once) and OnEnable reach every object that this call makes active in the hierarchy,
+		// OnDisable every one that it makes inactive.
 		public void SetActive(bool value)
 		{
 			List<GameObject> was = Engine.objects.FindAll(o => o.activeInHierarchy);
@@ -57,6 +58,8 @@ namespace UnityEngine
 				foreach (GameObject o in Engine.objects.ToList())
 					if (o.activeInHierarchy && !was.Contains(o))
 						o.Enable();
+					else if (!o.activeInHierarchy && was.Contains(o))
+						o.SendMessage("OnDisable");
 		}
 		internal void Enable()
 		{
