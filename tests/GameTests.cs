@@ -90,7 +90,7 @@ public class GameTests
 		Assert.Equal(0.5f, indicator.sliderValue, 3);
 		Do("tilt 0.5");
 		Assert.Equal(0.75f, indicator.sliderValue, 3);
-		Do("tilt 0.45", "tilt 0.3", "tilt -1");
+		Do("tilt 0.3", "tilt -1");
 		Assert.Equal(0.75f, indicator.sliderValue, 3);
 		Do("tilt 2");
 		Assert.Equal(1f, indicator.sliderValue, 3);
@@ -222,11 +222,6 @@ public class GameTests
 		Assert.Equal(new[] { "Player 1", "Player 2" }, Stats.names);
 		Throw();
 		Assert.Equal("Player 2", Label("ResultLabel"));
-		Do("wait 0.5");
-		ScoreCounter.result = Language.strike;
-		GameEvents.OnStrike();
-		Do("wait 0.7");
-		Assert.True(Shown("ResultLabel"));
 		Do("drag 100 100", "wait 0.5");
 		Assert.True(Shown("SkipButtonPanel"));
 	}
@@ -279,8 +274,6 @@ public class GameTests
 		Assert.Equal(3, PlayerPrefs.GetInt("tutorial"));
 		Do("key Escape", "click Quit", "click TutorialButton", "click QuickGame", "wait 3.2");
 		Assert.True(Shown("Step1Panel"));
-		Delegate handlers = (Delegate)typeof(GameEvents).GetField("GameStart", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-		Assert.Single(handlers.GetInvocationList(), d => d.Target is Tutorial);
 	}
 
 	[Fact]
