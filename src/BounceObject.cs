@@ -6,7 +6,6 @@ public class BounceObject : MonoBehaviour {
 	public Vector3 maxSpeed;
 	private Vector3 startPos;
 	private Vector3 currPos;
-	private Vector3 tmpVec;
 	private Vector3 dir = Vector3.one;
 	
 	// Use this for initialization
@@ -19,34 +18,32 @@ public class BounceObject : MonoBehaviour {
 	void Update () {
 		// Each axis moves at a speed picked at random every frame and reverses at ±maxPos. With
 		// maxPos.x 1 and speed 2, it takes about half a second to go from 0 to 1.
-		tmpVec.x = currPos.x + dir.x * Random.Range(minSpeed.x, maxSpeed.x) * Time.deltaTime;
-		if (dir.x > 0.0f && tmpVec.x > maxPos.x) {
+		currPos.x += dir.x * Random.Range(minSpeed.x, maxSpeed.x) * Time.deltaTime;
+		if (dir.x > 0.0f && currPos.x > maxPos.x) {
 			dir.x = -1.0f;
-			tmpVec.x = maxPos.x;
-		} else if (dir.x < 0.0f && tmpVec.x < -maxPos.x) {
+			currPos.x = maxPos.x;
+		} else if (dir.x < 0.0f && currPos.x < -maxPos.x) {
 			dir.x = 1.0f;
-			tmpVec.x = -maxPos.x;
+			currPos.x = -maxPos.x;
 		}
 		
-		tmpVec.y = currPos.y + dir.y * Random.Range(minSpeed.y, maxSpeed.y) * Time.deltaTime;
-		if (dir.y > 0.0f && tmpVec.y > maxPos.y) {
+		currPos.y += dir.y * Random.Range(minSpeed.y, maxSpeed.y) * Time.deltaTime;
+		if (dir.y > 0.0f && currPos.y > maxPos.y) {
 			dir.y = -1.0f;
-			tmpVec.y = maxPos.y;
-		} else if (dir.y < 0.0f && tmpVec.y < -maxPos.y) {
+			currPos.y = maxPos.y;
+		} else if (dir.y < 0.0f && currPos.y < -maxPos.y) {
 			dir.y = 1.0f;
-			tmpVec.y = -maxPos.y;
+			currPos.y = -maxPos.y;
 		}
 		
-		tmpVec.z = currPos.z + dir.z * Random.Range(minSpeed.z, maxSpeed.z) * Time.deltaTime;
-		if (dir.z > 0.0f && tmpVec.z > maxPos.z) {
+		currPos.z += dir.z * Random.Range(minSpeed.z, maxSpeed.z) * Time.deltaTime;
+		if (dir.z > 0.0f && currPos.z > maxPos.z) {
 			dir.z = -1.0f;
-			tmpVec.z = maxPos.z;
-		} else if (dir.z < 0.0f && tmpVec.z < -maxPos.z) {
+			currPos.z = maxPos.z;
+		} else if (dir.z < 0.0f && currPos.z < -maxPos.z) {
 			dir.z = 1.0f;
-			tmpVec.z = -maxPos.z;
+			currPos.z = -maxPos.z;
 		}
-		
-		currPos = tmpVec;
 		
 		transform.localPosition = startPos + currPos;
 	}
