@@ -22,13 +22,10 @@ public class HighScores : MonoBehaviour
 		Scores=new List<int>();
 		for(int i=0; i<10; i++)
 		{
-			string key="HighScore"+i;
-			if(PlayerPrefs.GetInt(key,-1)!=-1)
+			if(PlayerPrefs.GetInt("HighScore"+i,-1)!=-1)
 			{
-				key="HighScoreName"+i;
-				Names.Add(PlayerPrefs.GetString(key));
-				key="HighScore"+i;
-				Scores.Add(PlayerPrefs.GetInt(key));
+				Names.Add(PlayerPrefs.GetString("HighScoreName"+i));
+				Scores.Add(PlayerPrefs.GetInt("HighScore"+i));
 			}
 		}
 	}
@@ -64,11 +61,8 @@ public class HighScores : MonoBehaviour
 	{
 		for(int i=0; i<Scores.Count && i<10; i++)
 		{
-			string key="HighScoreName"+i;
-			PlayerPrefs.SetString(key, Names[i]);
-			
-			key="HighScore"+i;
-			PlayerPrefs.SetInt(key,Scores[i]);
+			PlayerPrefs.SetString("HighScoreName"+i, Names[i]);
+			PlayerPrefs.SetInt("HighScore"+i,Scores[i]);
 		}
 	}
 	
